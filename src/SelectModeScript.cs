@@ -1,0 +1,42 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SelectModeScript : MonoBehaviour {
+
+    public  GameObject              arenaLock;
+    public  GameObject              arenaAvailable;
+    public  Text                    arenaText;
+    GameSettingsScript              settings;
+
+	void Awake ()
+    {
+        settings = GameObject.Find("GameSettings").GetComponent<GameSettingsScript>();
+        // The level shown here has to match the check in OnEnable.
+        arenaText.text = LanguageScript.get_string(82)+" "+20;
+    }
+
+    void OnEnable()
+    {
+        // Only one of the two objects is switched on here. Neither is switched off, so both must
+        // start inactive.
+        if(settings.myLevel >= 20)
+        {
+            arenaAvailable.SetActive(true);
+        }
+        else
+        {
+            arenaLock.SetActive(true);
+        }
+    }
+
+	// Use this for initialization
+	void Start ()
+    {
+        
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
