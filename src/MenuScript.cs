@@ -56,7 +56,7 @@ public class MenuScript : MonoBehaviour
 
         // Runs only when the lobby panel is active in the menu state, so the guided tour never
         // starts over the create or stats panels.
-        if (GameStateScript.curr_state == GameStateScript.state.menu && all_menu[2].activeInHierarchy)
+        if (GameStateScript.curr_state == GameStateScript.state.none && all_menu[2].activeInHierarchy)
         {
             tutorialScript.Start_Tutorial();
         }
@@ -82,7 +82,7 @@ public class MenuScript : MonoBehaviour
     void OnLevelWasLoaded(int level)
     {
         // Returning from any non-menu state shows the stats panel first instead of the lobby.
-        if (GameStateScript.curr_state != GameStateScript.state.menu)
+        if (GameStateScript.curr_state != GameStateScript.state.none)
         {
             Show_game_stats();
         }

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Stores;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
@@ -727,8 +726,8 @@ public class PlayerController : Photon.MonoBehaviour {
 		int pos_hair = PlayerPrefs.GetInt ("pos_hair_n", 0);
 		int pos_hc = PlayerPrefs.GetInt ("pos_hair_color", 0);
 		int pos_cc = PlayerPrefs.GetInt ("pos_cube_color", 0);
-		int id_helmet = PlayerPrefs.GetInt ("id_helmet", -1);
-		int id_faceStuff = PlayerPrefs.GetInt ("id_faceStuff", -1);
+		int id_helmet = ObscuredPrefs.GetInt ("id_helmet", -1);
+		int id_faceStuff = ObscuredPrefs.GetInt ("id_faceStuff", -1);
 		
 		if (isMine && !bot) {
 			photonView.RPC ("SkinPlayer", PhotonTargets.AllBuffered, pos_face, pos_hair, pos_hc, pos_cc);

@@ -52,7 +52,7 @@ public class ScoreScript : Photon.MonoBehaviour {
 
         void OnEnable()
         {
-            if(GameStateScript.curr_game == GameStateScript.game.ranked || GameStateScript.curr_game == GameStateScript.game.if_home)
+            if(GameStateScript.curr_game == GameStateScript.game.ranked || GameStateScript.curr_game == GameStateScript.game.duel)
             {
                 description_game.text = LanguageScript.get_string(134);
             }
@@ -111,9 +111,9 @@ public class ScoreScript : Photon.MonoBehaviour {
                 {
                     scorePlayer.Increase_score();
                     
-                    // A match ends at 3 points in ranked and if_home, and at 6 in ffa. over stops
+                    // A match ends at 3 points in ranked and duel, and at 6 in ffa. over stops
                     // any further scoring.
-                    if((scorePlayer.GetScore() >= 3 && (GameStateScript.curr_game == GameStateScript.game.ranked || GameStateScript.curr_game == GameStateScript.game.if_home)) || (scorePlayer.GetScore() >= 6 && GameStateScript.curr_game == GameStateScript.game.ffa))
+                    if((scorePlayer.GetScore() >= 3 && (GameStateScript.curr_game == GameStateScript.game.ranked || GameStateScript.curr_game == GameStateScript.game.duel)) || (scorePlayer.GetScore() >= 6 && GameStateScript.curr_game == GameStateScript.game.ffa))
                     {
                         over = true;
                         Game_over(false);
@@ -183,7 +183,7 @@ public class ScoreScript : Photon.MonoBehaviour {
                 }
                 if(scorePlayer.id_player == PhotonNetwork.player.ID+string.Empty)
                 {
-                    if(GameStateScript.curr_game == GameStateScript.game.if_home)
+                    if(GameStateScript.curr_game == GameStateScript.game.duel)
                     {
                         if(scorePlayer.GetScore()>=3 || forceWin)
                         {
@@ -246,7 +246,7 @@ public class ScoreScript : Photon.MonoBehaviour {
         }
         else
         {
-            if(GameStateScript.curr_game == GameStateScript.game.if_home)
+            if(GameStateScript.curr_game == GameStateScript.game.duel)
             {
                 GameStateScript.curr_state = GameStateScript.state.win_1vs1;
             }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class CameraFollow : MonoBehaviour {
+public class CameraFollowScript : MonoBehaviour {
 
 	public Transform player;
 	private Transform myTransform;

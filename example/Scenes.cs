@@ -1,0 +1,156 @@
+using System.Linq;
+using System.Reflection;
+using CompleteProject;
+using UnityEngine;
+using UnityEngine.UI;
+using static Example.Kit;
+
+namespace Example
+{
+    /// <summary>
+    /// The scenes and prefabs of the game, built in code with the object names the scripts look up
+    /// and only the objects they use.
+    /// </summary>
+    public static class Scenes
+    {
+        public static readonly string[] WeaponNames = { "bow", "slingshot", "Axe_001", "Shuriken", "Military_knife", "Water_balloon", "Crossbow", "Ventouse", "Can",
+            "Lance_romaine", "Kunai", "LegendaryWeapon_Hammer", "LegendaryWeapon_Trident", "LegendaryWeapon_Gun", "Weapon_Gun", "Weapon_Bones", "Weapon_Broom",
+            "Weapon_SuctionCup", "Weapon_Knife", "Weapon_Mace", "Weapon_Needle", "Weapon_Blunderbuss", "Weapon_Lance" };
+
+        /// <summary>The projectile each weapon fires: a prefab of that name exists for each.</summary>
+        public static string Projectile(int weapon)
+        {
+            return weapon == 0 ? "arrow" : weapon == 1 ? "ammo_slingshot" : "ammo_" + WeaponNames[weapon].ToLowerInvariant();
+        }
+
+        public static void Register()
+        {
+            Host.RegisterScene("loading", Loading);
+            Host.RegisterScene("menu", Menu);
+            Host.RegisterPrefab("item_row", ItemRow);
+        }
+
+        // ---- "loading": the persistent managers and the loading screen ----
+        static void Loading()
+        {
+            Obj("GameSettings", null, typeof(GameSettingsScript));
+            LanguageScript language = Obj("Language", null).AddComponent<LanguageScript>();
+            // The XML tables of the other languages are assets: only those registered are assigned.
+            foreach (FieldInfo f in typeof(LanguageScript).GetFields().Where(f => f.FieldType == typeof(TextAsset)))
+                f.SetValue(language, Resources.Load<TextAsset>("lang_" + f.Name.Replace("_xml", string.Empty)));
+            Obj("GameState", null, typeof(GameStateScript));
+            Obj("Notification", null, typeof(NotificationScript));
+            Obj("GooglePlayService", null, typeof(GooglePlayServiceScript));
+            Obj("GAv3", null, typeof(GoogleAnalyticsV3));
+            Obj("CheckBonus", null, typeof(CheckBonusScript), typeof(Purchaser));
+            Script<LoadingScreenScript>("LoadingScreen", null);
+        }
+
+        // ---- "menu" ----
+        static void Menu()
+        {
+            GoogleAnalyticsV3 analytics = GameObject.Find("GAv3").GetComponent<GoogleAnalyticsV3>();
+            CameraMenuScript cameraMenu = Script<CameraMenuScript>("Camera", null, ("all_positions", 5));
+            for (int i = 0; i < 5; i++) cameraMenu.all_positions[i].position = new Vector3(i * 10, 1, -10);
+            MenuSoundsScript sounds = Script<MenuSoundsScript>("MenuSounds", null, ("sounds", 6));
+            Obj("fps", null, typeof(Text), typeof(HUDFPS));
+            Obj("gold", null, typeof(Text), typeof(GoldScript));
+            Obj("chest", null, typeof(Text), typeof(ValueScript));
+            Obj("label_play", null, typeof(Text)).AddComponent<LanguageReferenceScript>().reference = 10;
+            Obj("label_abilities", null, typeof(Text)).AddComponent<LanguageReferenceScript>().reference = 11;
+
+            ItemsManagerScript items = Obj("Items_Manager", null).AddComponent<ItemsManagerScript>();
+            items.names_weapon = WeaponNames.ToArray();
+            items.names_projectiles = WeaponNames.Select((w, i) => Projectile(i)).ToArray();
+            items.icons_weapon = WeaponNames.Select(w => "icon_" + w.ToLowerInvariant()).ToArray();
+            items.names_real_weapon = new string[23];
+            items.names_helmet = new string[20];
+            items.names_face = new string[20];
+            items.icons_helmet = Enumerable.Range(0, 20).Select(i => "icon_helmet_" + i).ToArray();
+            items.icons_face = Enumerable.Range(0, 20).Select(i => "icon_face_" + i).ToArray();
+            items.items = new GameObject[0];
+
+            GameObject cube = Obj("cube_menu", null);
+            StuffManagerScript stuff = cube.AddComponent<StuffManagerScript>();
+            Fill(stuff, ("helmets", 20), ("faceStuff", 20));
+            WeaponManagerScript weapons = cube.AddComponent<WeaponManagerScript>();
+            weapons.weaponRoot = Obj("weapon", cube.transform).transform;
+            weapons.weapons = WeaponNames.Select(w => { GameObject g = Obj(w, weapons.weaponRoot); g.SetActive(false); return g; }).ToArray();
+
+            MenuTutorialScript tutorial = Script<MenuTutorialScript>("Tutorial", null, ("all_trans", 15), ("all_button", 14));
+            for (int i = 0; i < 15; i++) tutorial.all_trans[i].position = new Vector3(i, 0, 0);
+
+            GameObject[] panels = new GameObject[12];
+            string[] names = { "panel_character", "panel_create", "panel_lobby", "panel_game_stats", "panel_inventory", "panel_shop",
+                "panel_open_chest", "panel_top_bar", "panel_mode", "panel_arena", "panel_friends", "panel_duel" };
+            for (int i = 0; i < 12; i++) { panels[i] = Obj(names[i], null); panels[i].SetActive(i == 2 || i == 7); }
+
+            ShopScript shop = panels[5].AddComponent<ShopScript>();
+            Fill(shop);
+
+            // Lobby: levels, quests badge, abilities, quests panel.
+            LobbyScript lobby = panels[2].AddComponent<LobbyScript>();
+            lobby.shopScript = shop;
+            Fill(lobby);
+            QuestsUIScript quests = Script<QuestsUIScript>("Quests", panels[2].transform, ("button_collect", 3), ("ui_quest", 3), ("gold_animation", 3), ("value_gold", 3));
+            foreach (Text t in quests.value_gold) t.text = "10";
+
+            // Result screen.
+            PartieScript partie = panels[3].AddComponent<PartieScript>();
+            partie.validQuestScript = Script<ValidQuestLevelScript>("panel_valid_quest", panels[3].transform);
+            partie.admobManager = Obj("Admob", panels[3].transform).AddComponent<AdmobManagerScript>();
+            Fill(partie, ("colorRating", 2));
+            partie.colorRating = new[] { Color.green, Color.red };
+            partie.sliderExperience.maxValue = 50;
+
+            InventoryScript inventory = panels[4].AddComponent<InventoryScript>();
+            inventory.itemInventoryPrefab = Resources.Load<GameObject>("item_row");
+            inventory.stuffManager = stuff;
+            inventory.weaponManager = weapons;
+            inventory.content = Obj("content", panels[4].transform, typeof(RectTransform)).transform as RectTransform;
+            Fill(inventory, ("starsUI", 3), ("all_stars_equiped", 9), ("itemColor", 4));
+
+            SelectModeScript mode = panels[8].AddComponent<SelectModeScript>();
+            Fill(mode);
+
+            PanelArenaScript arena = panels[9].AddComponent<PanelArenaScript>();
+            arena.menuSounds = sounds;
+            arena.googleAnalytics = analytics;
+            arena.shopScript = shop;
+            Fill(arena, ("all_gold", 6));
+            PanelRankedScript ranked = Script<PanelRankedScript>("ranked", panels[9].transform, ("colorButton", 2), ("backgroundCup", 6), ("allRewards", 6), ("allSlider", 6), ("allRewardsUI", 24));
+            ranked.colorButton = new[] { Color.white, Color.yellow };
+            foreach (Slider s in ranked.allSlider) s.maxValue = 10;
+            foreach (GameObject g in ranked.allRewardsUI) g.SetActive(true);
+
+            // Panels of the menu itself.
+            MenuScript menu = Obj("Menu", null).AddComponent<MenuScript>();
+            menu.cameraMenu = cameraMenu;
+            menu.all_menu = panels;
+            menu.shopScript = shop;
+            menu.tutorialScript = tutorial;
+            menu.pseudoField = Obj("field_pseudo", panels[1].transform, typeof(Text)).GetComponent<Text>();
+            menu.ui_error_create = Obj("error_create", panels[1].transform);
+            menu.ui_error_create.SetActive(false);
+            menu.pseudo = Obj("pseudo", panels[2].transform, typeof(Text)).GetComponent<Text>();
+            menu.game_key = Obj("field_game_key", panels[10].transform, typeof(Text)).GetComponent<Text>();
+            menu.error_label_game_key = Obj("error_game_key", panels[10].transform);
+            menu.error_label_game_key.SetActive(false);
+            menu.panel_settings = Script<PanelSettingsScript>("panel_settings", null).gameObject;
+            Script<PromoCodeScript>("promo", menu.panel_settings.transform);
+            menu.panel_settings.SetActive(false);
+            menu.panel_rate = Obj("panel_rate", null, typeof(PanelRateScript));
+            menu.panel_rate.SetActive(false);
+            Fill(menu);
+        }
+
+        // ---- prefabs ----
+        static GameObject ItemRow()
+        {
+            ItemInventoryScript row = Script<ItemInventoryScript>("item_row", null, ("starsUI", 3), ("colorBackground", 2), ("itemColor", 4));
+            row.colorBackground = new[] { Color.white, Color.green };
+            row.itemColor = new[] { Color.white, Color.green, new Color(0, 0, 1), new Color(1, 0, 1) };
+            return row.gameObject;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class WaitingRoomScript : MonoBehaviour {
+
+	public static bool againstBot;
+}
