@@ -61,6 +61,7 @@ namespace Example
                     if (words.Length < 2) { Console.WriteLine("? " + line); return; }
                     GameObject target = Require(words[0]);
                     if (target != null) target.SendMessage(words[1], rest);
+                    else return;
                     break;
             }
             Host.Frame();
@@ -68,8 +69,11 @@ namespace Example
 
         static GameObject Require(string name)
         {
-            GameObject go = GameObject.Find(name);
-            if (go == null) Console.WriteLine("No active object named " + name);
+            // An active object of that name first; else, as a button's target, an inactive one.
+            // "name#2" is the second active object of that name (rows made from one prefab).
+            string[] parts = name.Split('#');
+            GameObject go = parts.Length == 2 ? Host.ActiveObjects().Where(g => g.name == parts[0]).ElementAtOrDefault(int.Parse(parts[1]) - 1) : Host.FindAny(name);
+            if (go == null) Console.WriteLine("No object named " + name);
             return go;
         }
 

@@ -51,7 +51,7 @@ namespace Example
         {
             GoogleAnalyticsV3 analytics = GameObject.Find("GAv3").GetComponent<GoogleAnalyticsV3>();
             CameraMenuScript cameraMenu = Script<CameraMenuScript>("Camera", null, ("all_positions", 5));
-            for (int i = 0; i < 5; i++) cameraMenu.all_positions[i].position = new Vector3(i * 10, 1, -10);
+            for (int i = 0; i < 5; i++) { cameraMenu.all_positions[i].SetParent(null); cameraMenu.all_positions[i].position = new Vector3(i * 10, 1, -10); }
             MenuSoundsScript sounds = Script<MenuSoundsScript>("MenuSounds", null, ("sounds", 6));
             Obj("fps", null, typeof(Text), typeof(HUDFPS));
             Obj("gold", null, typeof(Text), typeof(GoldScript));
@@ -92,8 +92,14 @@ namespace Example
             LobbyScript lobby = panels[2].AddComponent<LobbyScript>();
             lobby.shopScript = shop;
             Fill(lobby);
-            QuestsUIScript quests = Script<QuestsUIScript>("Quests", panels[2].transform, ("button_collect", 3), ("ui_quest", 3), ("gold_animation", 3), ("value_gold", 3));
+            QuestsUIScript quests = Obj("Quests", panels[2].transform).AddComponent<QuestsUIScript>();
+            quests.all_go = Obj("quests_panel", quests.transform);
+            Fill(quests, ("button_collect", 3), ("ui_quest", 3), ("gold_animation", 3), ("value_gold", 3));
             foreach (Text t in quests.value_gold) t.text = "10";
+            foreach (Component c in quests.ui_quest.Concat<Component>(quests.value_gold).Concat(quests.gold_animation))
+                c.transform.SetParent(quests.all_go.transform, false);
+            foreach (GameObject g in quests.button_collect) g.transform.SetParent(quests.all_go.transform, false);
+            quests.all_go.SetActive(false);
 
             // Result screen.
             PartieScript partie = panels[3].AddComponent<PartieScript>();

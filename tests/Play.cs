@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -43,6 +44,26 @@ namespace Tests
         protected static GameSettingsScript Settings { get { return Get<GameSettingsScript>("GameSettings"); } }
         protected static int Count(string name) { return Host.ActiveObjects().Count(g => g.name == name); }
         protected static bool Logged(string part) { return Host.Log.Any(l => l.Contains(part)); }
+
+        /// <summary>Saves an item in inventory slot, as opening a chest does.</summary>
+        protected static void Item(int slot, string type, int id, int level, int str = 0, int agi = 0, int quick = 0)
+        {
+            ObscuredPrefs.SetString("type_" + slot, type);
+            ObscuredPrefs.SetInt("id_" + slot, id);
+            ObscuredPrefs.SetInt("level_" + slot, level);
+            ObscuredPrefs.SetInt("str_" + slot, str);
+            ObscuredPrefs.SetInt("agi_" + slot, agi);
+            ObscuredPrefs.SetInt("quick_" + slot, quick);
+            ObscuredPrefs.SetInt("items", Math.Max(ObscuredPrefs.GetInt("items", 0), slot + 1));
+        }
+
+        /// <summary>A named player who has done the first tutorial (and the menu tour, unless tour).</summary>
+        protected static void Player(bool tour = false)
+        {
+            PlayerPrefs.SetString("pseudo", "Alice");
+            PlayerPrefs.SetInt("tutorial_fk", 1);
+            PlayerPrefs.SetInt("tutorial_kub", tour ? 0 : 1);
+        }
 
         public virtual void Dispose()
         {

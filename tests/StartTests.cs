@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
@@ -8,14 +9,19 @@ namespace Tests
     public class StartTests : Play
     {
         [Fact]
-        public void PersistentManagersLoadSavedValuesAndStaySingleAcrossLoads()
+        public void LoadingFollowsTheLoadAndManagersLoadSavedValuesOnce()
         {
             ObscuredPrefs.SetInt("device_PO", 77);
             ObscuredPrefs.SetInt("device_ID", 4);
             PlayerPrefs.Save();
             PlayerPrefs.FilePath = prefsFile;
-            Start();
+            Host.LoadLevelNow("loading");
+            float[] progress = new float[4];
+            for (int i = 0; i < 4; i++) { Host.Frame(); progress[i] = Get<UnityEngine.UI.Slider>("loading").value; }
+            Assert.Equal(new[] { 0f, 0.3f, 0.6f, 0.9f }, progress.Select(p => (float)System.Math.Round(p, 2)));
+            Host.Frame();
             Assert.Equal("menu", Application.loadedLevelName);
+            Assert.True(Logged("Social: local user signed in"));
             Assert.Equal(77, Settings.myGold);
             Assert.Equal(4, Settings.myLevel);
             Assert.Equal("PLAY", LanguageScript.get_string(10));

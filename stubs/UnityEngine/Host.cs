@@ -136,6 +136,8 @@ namespace UnityEngine
 
         /// <summary>Every active object of the scene, in creation order.</summary>
         public static GameObject[] ActiveObjects() { return scene.Where(g => g.activeInHierarchy).ToArray(); }
+        /// <summary>The first object of the scene with that name, active or not (a button's target).</summary>
+        public static GameObject FindAny(string name) { return GameObject.Find(name) ?? scene.FirstOrDefault(g => !g.destroyed && g.name == name); }
         internal static IEnumerable<GameObject> SceneObjects() { return scene.Where(g => !g.destroyed).ToList(); }
 
         internal static void ComponentAdded(Component c)
