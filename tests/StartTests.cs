@@ -16,9 +16,9 @@ namespace Tests
             PlayerPrefs.Save();
             PlayerPrefs.FilePath = prefsFile;
             Host.LoadLevelNow("loading");
-            float[] progress = new float[4];
-            for (int i = 0; i < 4; i++) { Host.Frame(); progress[i] = Get<UnityEngine.UI.Slider>("loading").value; }
-            Assert.Equal(new[] { 0f, 0.3f, 0.6f, 0.9f }, progress.Select(p => (float)System.Math.Round(p, 2)));
+            float[] progress = new float[3];
+            for (int i = 0; i < 3; i++) { Host.Frame(); progress[i] = Get<UnityEngine.UI.Slider>("loading").value; }
+            Assert.Equal(new[] { 0f, 0.3f, 0.6f }, progress.Select(p => (float)System.Math.Round(p, 2)));
             Host.Frame();
             Assert.Equal("menu", Application.loadedLevelName);
             Assert.True(Logged("Social: local user signed in"));
