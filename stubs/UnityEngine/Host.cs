@@ -442,21 +442,34 @@ namespace UnityEngine
             ResetStatics();
         }
 
+        static Dictionary<FieldInfo, object> initialStatics;
+
+        /// <summary>The first time: loads every assembly that uses the engine and records the static
+        /// fields of its scripts as initialized; every time: puts those values back.</summary>
         static void ResetStatics()
         {
-            Assembly stubs = typeof(Host).Assembly;
-            foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+            if (initialStatics == null)
             {
-                if (asm.IsDynamic || asm != stubs && !asm.GetReferencedAssemblies().Any(r => r.Name == stubs.GetName().Name)) continue;
-                Type[] types;
-                try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
-                foreach (Type t in types.Where(t => typeof(Object).IsAssignableFrom(t) && !t.IsGenericTypeDefinition))
+                initialStatics = new Dictionary<FieldInfo, object>();
+                string stubs = typeof(Host).Assembly.GetName().Name;
+                HashSet<string> seen = new HashSet<string>();
+                Queue<Assembly> queue = new Queue<Assembly>(AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic));
+                while (queue.Count > 0)
                 {
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-                    if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+                    Assembly asm = queue.Dequeue();
+                    if (!seen.Add(asm.FullName)) continue;
+                    AssemblyName[] refs = asm.GetReferencedAssemblies();
+                    if (asm.GetName().Name != stubs && !refs.Any(r => r.Name == stubs)) continue;
+                    foreach (AssemblyName r in refs) { try { queue.Enqueue(Assembly.Load(r)); } catch (Exception) { } }
+                    foreach (Type t in asm.GetTypes().Where(t => typeof(Object).IsAssignableFrom(t) && !t.IsGenericTypeDefinition))
+                    {
+                        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                        foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                            if (!f.IsLiteral && !f.IsInitOnly) initialStatics[f] = f.GetValue(null);
+                    }
                 }
             }
+            foreach (KeyValuePair<FieldInfo, object> kv in initialStatics) kv.Key.SetValue(null, kv.Value);
         }
 
         // ---- physics: a flat floor at y = 0, gravity for non-kinematic rigidbodies, trigger enters ----
