@@ -27,7 +27,13 @@ namespace Example
         {
             Host.RegisterScene("loading", Loading);
             Host.RegisterScene("menu", Menu);
+            Host.RegisterScene("waiting", Waiting);
+            Host.RegisterScene("game", Game);
+            Host.RegisterScene("tutorial", Tutorial);
             Host.RegisterPrefab("item_row", ItemRow);
+            Host.RegisterPrefab("score_row", ScoreRow);
+            Host.RegisterPrefab("player", Player);
+            for (int i = 0; i < WeaponNames.Length; i++) Host.RegisterPrefab(Projectile(i), Projectile);
         }
 
         // ---- "loading": the persistent managers and the loading screen ----
@@ -150,7 +156,128 @@ namespace Example
             Fill(menu);
         }
 
+        // ---- "waiting" ----
+        static void Waiting()
+        {
+            WaitingCanvasScript canvas = Script<WaitingCanvasScript>("Canvas", null);
+            canvas.leaveButton.SetActive(true);
+            Obj("WaitingRoom", null).AddComponent<WaitingRoomScript>().canvas = canvas;
+        }
+
+        // ---- "game" ----
+        static void Game()
+        {
+            ScoreScript score = Arena();
+            Obj("Camera", null).AddComponent<CameraFollowScript>();
+            BotGeneratorScript generator = Script<BotGeneratorScript>("Generator", null, ("spawns", 2));
+            generator.spawns[0].position = new Vector3(-5, 1, 0);
+            generator.spawns[1].position = new Vector3(5, 1, 0);
+            generator.botNames = new[] { "Bob", "Zed", "Kim", "Max" };
+            generator.botWeapons = WeaponNames.Take(11).ToArray();
+            foreach (float x in new[] { -20f, 20f })
+            {
+                BoxCollider volume = Obj(x < 0 ? "out_left" : "out_right", null, typeof(BoxCollider), typeof(OutScreen)).GetComponent<BoxCollider>();
+                volume.isTrigger = true;
+                volume.size = new Vector3(2, 40, 10);
+                volume.transform.position = new Vector3(x, 10, 0);
+            }
+        }
+
+        /// <summary>What the match and the tutorial share: scoreboard, latency icon, joysticks.</summary>
+        static ScoreScript Arena()
+        {
+            Obj("icon_latency", null);
+            ScoreScript score = Obj("score", null, typeof(PhotonView)).AddComponent<ScoreScript>();
+            score.playerScoreUI = Resources.Load<GameObject>("score_row");
+            score.pos = new[] { new Vector3(0, 0, 0), new Vector3(0, -30, 0), new Vector3(0, -60, 0), new Vector3(0, -90, 0) };
+            score.joystick_move = Obj("joystick_move", null, typeof(ETCJoystick));
+            score.joystick_arrow = Obj("joystick_fire", null, typeof(ETCJoystick));
+            Fill(score);
+            score.finishAnimation.gameObject.SetActive(false);
+            return score;
+        }
+
+        // ---- "tutorial" ----
+        static void Tutorial()
+        {
+            Arena();
+            GameObject root = Obj("player_offline", null, typeof(PhotonView), typeof(CharacterController));
+            root.tag = "Player";
+            root.transform.position = new Vector3(0, 1, 0);
+            root.transform.rotation = Quaternion.Euler(0, 90, 0);
+            PlayerControllerOFFLINEScript player = root.AddComponent<PlayerControllerOFFLINEScript>();
+            player.loadingBar = Cube(root, false);
+            Fill(player, ("jumpClip", 3), ("groundClip", 3));
+            Obj("Camera", null).AddComponent<CameraFollowScript>().player = root.transform;
+            TutorialScript tutorial = Script<TutorialScript>("Tutorial", null, ("stars", 3), ("targets", 2));
+            tutorial.player = player;
+            float[] stars = { 4, 8, -4 };
+            for (int i = 0; i < 3; i++) { tutorial.stars[i].SetActive(true); tutorial.stars[i].transform.position = new Vector3(stars[i], 1, 0); }
+            for (int i = 0; i < 2; i++) tutorial.targets[i].transform.position = new Vector3(i == 0 ? 10 : -10, 1, 0);
+        }
+
         // ---- prefabs ----
+        /// <summary>The networked player: PlayerController and every child it and HealthBarScript look up.</summary>
+        static GameObject Player()
+        {
+            GameObject root = Obj("player", null, typeof(PhotonView), typeof(CharacterController));
+            root.tag = "Player";
+            PlayerController controller = root.AddComponent<PlayerController>();
+            controller.loadingBar = Cube(root, true);
+            root.AddComponent<BotScript>().enabled = false;
+            Fill(controller, ("jumpSounds", 3), ("groundSounds", 3), ("deadSounds", 3));
+            controller.wingsGo.AddComponent<Animator>();
+            controller.focusCamera.SetActive(true);
+            HealthBarScript health = Obj("Canvas_healthbar", root.transform, typeof(PhotonView)).AddComponent<HealthBarScript>();
+            Fill(health);
+            Obj("pseudo", root.transform, typeof(Text), typeof(PhotonView)).AddComponent<PseudoScript>().playerController = controller;
+            return root;
+        }
+
+        /// <summary>The cube both players share: body (first Animator), effects, weapon, charge bar.</summary>
+        static loadingBarScript Cube(GameObject root, bool online)
+        {
+            Transform t = root.transform;
+            GameObject body = Obj("body", t, typeof(Animator));
+            CharacterCustomizeScript look = body.AddComponent<CharacterCustomizeScript>();
+            Fill(look, ("faces", 3), ("hair", 3), ("hairColor", 3), ("cubeColor", 3));
+            Fill(body.AddComponent<StuffManagerScript>(), ("helmets", 20), ("faceStuff", 20));
+            Obj("score", t, typeof(Animator));
+            Obj("unscore", t, typeof(Animator));
+            Obj("particles_move", t, typeof(ParticleSystem));
+            Obj("particles_ground", t, typeof(ParticleSystem));
+            Obj("fire_weapon", t, typeof(ParticleSystem));
+            Obj("player_selected_triangle", t);
+            GameObject weapon = Obj("weapon", t);
+            GameObject child = Obj("child", weapon.transform);
+            child.transform.localPosition = new Vector3(0, 0, 0.6f);
+            Obj("Arrow", child.transform);
+            Obj("child_ammo", weapon.transform).transform.localPosition = new Vector3(0, 0, 0.6f);
+            WeaponManagerScript weapons = root.AddComponent<WeaponManagerScript>();
+            weapons.weaponRoot = weapon.transform;
+            weapons.weapons = WeaponNames.Select(w => { GameObject g = Obj(w, weapon.transform); g.SetActive(false); return g; }).ToArray();
+            loadingBarScript bar = Script<loadingBarScript>("loadingBar", t);
+            return bar;
+        }
+
+        static GameObject Projectile()
+        {
+            GameObject go = Obj("projectile", null, typeof(Rigidbody), typeof(BoxCollider), typeof(PhotonView), typeof(Arrow));
+            go.GetComponent<Rigidbody>().isKinematic = true;
+            BoxCollider box = go.GetComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.size = new Vector3(0.5f, 0.5f, 0.5f);
+            return go;
+        }
+
+        static GameObject ScoreRow()
+        {
+            GameObject row = Obj("score_row", null, typeof(PlayerScoreUIScript));
+            Obj("pseudo", row.transform, typeof(Text));
+            Obj("score", row.transform, typeof(Text));
+            return row;
+        }
+
         static GameObject ItemRow()
         {
             ItemInventoryScript row = Script<ItemInventoryScript>("item_row", null, ("starsUI", 3), ("colorBackground", 2), ("itemColor", 4));

@@ -93,6 +93,9 @@ public static class PhotonNetwork
     public static int simulatedPing;
     static readonly HashSet<string> createdRooms = new HashSet<string>();
     static int lastViewId;
+    /// <summary>Raised by Disconnect: answers still on their way are dropped.</summary>
+    static int session;
+    static void Answer(Action action) { int s = session; Host.Later(() => { if (s == session) action(); }); }
 
     public static bool inRoom { get { return room != null; } }
     public static bool isMasterClient { get { return room != null; } }
@@ -101,7 +104,7 @@ public static class PhotonNetwork
     internal static void Reset()
     {
         player = new PhotonPlayer(1); connected = false; room = null; playerName = string.Empty;
-        automaticallySyncScene = false; simulatedPing = 0; createdRooms.Clear(); lastViewId = 0;
+        automaticallySyncScene = false; simulatedPing = 0; createdRooms.Clear(); lastViewId = 0; session++;
     }
 
     public static int GetPing() { return simulatedPing; }
@@ -109,7 +112,7 @@ public static class PhotonNetwork
     public static bool ConnectUsingSettings(string gameVersion)
     {
         Debug.Log("Photon: connecting (" + gameVersion + ")");
-        Host.Later(() => { connected = true; Host.Broadcast("OnConnectedToMaster"); });
+        Answer(() => { connected = true; Host.Broadcast("OnConnectedToMaster"); });
         return true;
     }
 
@@ -118,13 +121,14 @@ public static class PhotonNetwork
         bool was = connected;
         connected = false;
         room = null;
-        if (was) Host.Later(() => Host.Broadcast("OnDisconnectedFromPhoton"));
+        session++;
+        if (was) Answer(() => Host.Broadcast("OnDisconnectedFromPhoton"));
     }
 
     /// <summary>Nobody else is online, so there is never a room to join.</summary>
     public static bool JoinRandomRoom(ExitGames.Client.Photon.Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers)
     {
-        Host.Later(() => Host.Broadcast("OnPhotonRandomJoinFailed", (object)new object[] { (short)32760, "No match found" }));
+        Answer(() => Host.Broadcast("OnPhotonRandomJoinFailed", (object)new object[] { (short)32760, "No match found" }));
         return connected;
     }
 
@@ -134,7 +138,7 @@ public static class PhotonNetwork
         createdRooms.Add(name);
         room = new Room { name = name, maxPlayers = roomOptions == null ? (byte)0 : roomOptions.maxPlayers };
         if (roomOptions != null && roomOptions.customRoomProperties != null) room.customProperties = roomOptions.customRoomProperties;
-        Host.Later(() => { Host.Broadcast("OnCreatedRoom"); Host.Broadcast("OnJoinedRoom"); });
+        Answer(() => { Host.Broadcast("OnCreatedRoom"); Host.Broadcast("OnJoinedRoom"); });
         return connected;
     }
 
@@ -144,16 +148,16 @@ public static class PhotonNetwork
         if (createdRooms.Contains(roomName))
         {
             room = new Room { name = roomName };
-            Host.Later(() => Host.Broadcast("OnJoinedRoom"));
+            Answer(() => Host.Broadcast("OnJoinedRoom"));
         }
-        else Host.Later(() => Host.Broadcast("OnPhotonJoinRoomFailed", (object)new object[] { (short)32758, "Game does not exist" }));
+        else Answer(() => Host.Broadcast("OnPhotonJoinRoomFailed", (object)new object[] { (short)32758, "Game does not exist" }));
         return connected;
     }
 
     public static bool LeaveRoom()
     {
         room = null;
-        Host.Later(() => Host.Broadcast("OnLeftRoom"));
+        Answer(() => Host.Broadcast("OnLeftRoom"));
         return true;
     }
 

@@ -39,6 +39,10 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return Host.Clone(original, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return Host.Clone(original, position, rotation); }
 
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Host.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
+        }
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (GameObject go in Host.SceneObjects())
