@@ -339,6 +339,7 @@ public class MenuScript : MonoBehaviour
     {
         // Copies the current arena win count so the ranked match knows the player's progress.
         GameStateScript.curr_win = settings.myWinArena;
+        settings.SaveRankedWin = settings.myRankedWin;
         GameStateScript.curr_game = GameStateScript.game.ranked;
         Application.LoadLevel("waiting");
     }

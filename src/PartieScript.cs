@@ -111,8 +111,10 @@ public class PartieScript : MonoBehaviour {
 				bonusRating.color = colorRating[0];
 				settings.myRating += value;
 				settings.myRankedWin = settings.SaveRankedWin + 1;
+				settings.myWinArena ++;
 			}
 			settings.myWinGame ++;
+			settings.myPlayGame ++;
 			
 		}
 		
@@ -145,7 +147,9 @@ public class PartieScript : MonoBehaviour {
 				bonusRating.color = colorRating[1];
 				settings.myRating -= value;
 				settings.myRankedWin = 0;
+				settings.myDefeatArena ++;
 			}
+			settings.myPlayGame ++;
 		}
 		// Resetting the state means a second ShowTitle call grants nothing.
 		GameStateScript.curr_state = GameStateScript.state.none;
