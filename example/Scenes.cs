@@ -92,7 +92,8 @@ namespace Example
             for (int i = 0; i < 12; i++) { panels[i] = Obj(names[i], null); panels[i].SetActive(i == 2 || i == 7); }
 
             ShopScript shop = panels[5].AddComponent<ShopScript>();
-            Fill(shop);
+            shop.price_products = new[] { "chest_2", "chest_7", "chest_15", "chest_40", "bonus_7", "bonus_30", "remove_ads" };
+            Fill(shop, ("price_labels", 7));
 
             // Lobby: levels, quests badge, abilities, quests panel.
             LobbyScript lobby = panels[2].AddComponent<LobbyScript>();
@@ -130,6 +131,7 @@ namespace Example
             arena.googleAnalytics = analytics;
             arena.shopScript = shop;
             Fill(arena, ("all_gold", 6));
+            shop.panelArena = arena;
             PanelRankedScript ranked = Script<PanelRankedScript>("ranked", panels[9].transform, ("colorButton", 2), ("backgroundCup", 6), ("allRewards", 6), ("allSlider", 6), ("allRewardsUI", 24));
             ranked.colorButton = new[] { Color.white, Color.yellow };
             foreach (Slider s in ranked.allSlider) s.maxValue = 10;

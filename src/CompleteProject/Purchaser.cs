@@ -21,6 +21,7 @@ namespace CompleteProject
         private static string kProductIDConsumable_e = "bonus_7";
         private static string kProductIDConsumable_f = "bonus_30";
         private static string kProductIDConsumable_g = "remove_ads";
+        private static string kProductIDConsumable_h = "arena_pass";
 
         // Apple App Store-specific product identifier for the consumable product.
         private static string kProductNameAppleConsumable   = "diamond_1";
@@ -37,6 +38,7 @@ namespace CompleteProject
         private static string kProductNameGooglePlayConsumable_e = "bonus_7";
         private static string kProductNameGooglePlayConsumable_f = "bonus_30";
         private static string kProductNameGooglePlayConsumable_g = "remove_ads";
+        private static string kProductNameGooglePlayConsumable_h = "arena_pass";
 
         public GameObject panelBought;
         public CheckBonusScript bonusScript;
@@ -96,6 +98,7 @@ namespace CompleteProject
             builder.AddProduct(kProductIDConsumable_e, ProductType.Consumable, new IDs(){{kProductNameAppleConsumable, AppleAppStore.Name },{kProductNameGooglePlayConsumable_e, GooglePlay.Name}});
             builder.AddProduct(kProductIDConsumable_f, ProductType.Consumable, new IDs(){{kProductNameAppleConsumable, AppleAppStore.Name },{kProductNameGooglePlayConsumable_f, GooglePlay.Name}});
             builder.AddProduct(kProductIDConsumable_g, ProductType.Consumable, new IDs(){{kProductNameAppleConsumable, AppleAppStore.Name },{kProductNameGooglePlayConsumable_g, GooglePlay.Name}});
+            builder.AddProduct(kProductIDConsumable_h, ProductType.Consumable, new IDs(){{kProductNameAppleConsumable, AppleAppStore.Name },{kProductNameGooglePlayConsumable_h, GooglePlay.Name}});
             // Initialization is asynchronous. Until OnInitialized runs, IsInitialized is false and
             // purchases and restores only log and return.
             UnityPurchasing.Initialize(this, builder);
@@ -307,7 +310,7 @@ namespace CompleteProject
 
 
         /// <summary>
-        /// Uses exact, case-sensitive comparison against the seven general IDs. Null or empty input
+        /// Uses exact, case-sensitive comparison against the general IDs. Null or empty input
         /// returns false.
         /// </summary>
         bool OneOfThem(string value)
@@ -319,6 +322,7 @@ namespace CompleteProject
             if(value == kProductIDConsumable_e) return true;
             if(value == kProductIDConsumable_f) return true;
             if(value == kProductIDConsumable_g) return true;
+            if(value == kProductIDConsumable_h) return true;
             
             return false;
         }
@@ -391,6 +395,21 @@ namespace CompleteProject
                 // Only logs here; this branch grants nothing itself apart from the flag below.
                 Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
                 
+            }
+            else if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumable_h, StringComparison.Ordinal))
+            {
+                Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+
+                // The arena entry bought with real money opens the run on the arena panel.
+                PanelArenaScript arena = FindObjectOfType<PanelArenaScript>();
+                if (arena)
+                {
+                    arena.Valid_arena();
+                }
+                else
+                {
+                    settings.myArena = true;
+                }
             }
             
             

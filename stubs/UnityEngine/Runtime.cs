@@ -224,10 +224,9 @@ namespace UnityEngine
         internal bool done;
     }
 
-    /// <summary>A real HTTP GET (HttpClient honours HTTP_PROXY); text is empty when it fails.</summary>
+    /// <summary>A real HTTP GET, through the proxy HTTP_PROXY names when set; text is empty when it fails.</summary>
     public class WWW
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly Task<string> request;
         public string url { get; private set; }
         public string text { get; private set; }
@@ -236,6 +235,10 @@ namespace UnityEngine
         {
             this.url = url;
             text = string.Empty;
+            string proxy = Environment.GetEnvironmentVariable("HTTP_PROXY") ?? Environment.GetEnvironmentVariable("http_proxy");
+            HttpClientHandler handler = new HttpClientHandler { UseProxy = !string.IsNullOrEmpty(proxy) };
+            if (handler.UseProxy) handler.Proxy = new System.Net.WebProxy(proxy);
+            HttpClient client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(10) };
             request = client.GetStringAsync(url);
         }
         public bool isDone { get { return request.IsCompleted; } }
