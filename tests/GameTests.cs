@@ -66,7 +66,7 @@ namespace Tests
             Start();
             Do("Menu PlayWithFriends", "wait 0.1");
             Assert.Matches(new Regex("^Key: [A-Z]{6}$"), TextOf("key_ui"));
-            Assert.False(Find("leaveButton") != null);
+            Assert.False(Active("leaveButton"));
             Do("wait 10");
             Assert.Equal("waiting", Application.loadedLevelName);
 
@@ -208,14 +208,14 @@ namespace Tests
             PhotonNetwork.simulatedPing = 300;
             Do("wait 0.3");
             Assert.Equal(0.5f, Time.timeScale);
-            Assert.True(Find("icon_latency") != null);
+            Assert.True(Active("icon_latency"));
             PhotonNetwork.simulatedPing = 220;
             Do("wait 0.3");
             Assert.Equal(0.5f, Time.timeScale);
             PhotonNetwork.simulatedPing = 100;
             Do("wait 0.3");
             Assert.Equal(1f, Time.timeScale);
-            Assert.True(Find("icon_latency") == null);
+            Assert.False(Active("icon_latency"));
         }
     }
 }

@@ -10,7 +10,6 @@ namespace Tests
 {
     public class MenuTests : Play
     {
-        static bool Active(string name) { GameObject g = Host.FindAny(name); return g != null && g.activeInHierarchy; }
 
         [Fact]
         public void EveryMenuHandlerShowsItsPanelAndMovesTheCamera()

@@ -43,6 +43,7 @@ namespace Tests
         protected static string TextOf(string name) { return Get<Text>(name).text; }
         protected static GameSettingsScript Settings { get { return Get<GameSettingsScript>("GameSettings"); } }
         protected static int Count(string name) { return Host.ActiveObjects().Count(g => g.name == name); }
+        protected static bool Active(string name) { GameObject g = Host.FindAny(name); return g != null && g.activeInHierarchy; }
         protected static bool Logged(string part) { return Host.Log.Any(l => l.Contains(part)); }
 
         /// <summary>Saves an item in inventory slot, as opening a chest does.</summary>

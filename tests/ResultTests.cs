@@ -8,7 +8,6 @@ namespace Tests
 {
     public class ResultTests : Play
     {
-        static bool Active(string name) { GameObject g = Host.FindAny(name); return g != null && g.activeInHierarchy; }
         static int Lines(string part) { return Host.Log.Count(l => l.Contains(part)); }
 
         /// <summary>Plays a match of that mode against the bot to its end, won or lost, and back to the menu.</summary>

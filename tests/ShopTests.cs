@@ -66,7 +66,7 @@ namespace Tests
             Do("Menu Move_mode", "Menu Show_arena");
             buy("arena_pass");
             Assert.True(Settings.myArena);
-            Assert.True(Find("play_button_go") != null);
+            Assert.True(Active("play_button_go"));
             Assert.True(Logged("Analytics: Buy / Arena / Inapp / 0"));
             buy("remove_ads");
             Assert.Equal(1, PlayerPrefs.GetInt("purchase_done"));

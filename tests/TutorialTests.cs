@@ -11,7 +11,7 @@ namespace Tests
         {
             Start();
             Do("Menu AcceptCreate");
-            Assert.True(Find("error_create") != null);
+            Assert.True(Active("error_create"));
             Do("type field_pseudo Alice", "Menu AcceptCreate");
             Do("wait 0.1");
             Assert.Equal("Alice", PlayerPrefs.GetString("pseudo"));
@@ -23,7 +23,7 @@ namespace Tests
             Do("drag joystick_move 0 1", "wait 0.2", "release joystick_move", "wait 1");
 
             Do("drag joystick_fire 1 0", "wait 0.4");
-            Assert.True(Find("bar") != null);
+            Assert.True(Active("bar"));
             Do("release joystick_fire", "wait 1");
             Assert.Equal(LanguageScript.get_string(119), TextOf("text"));
             Assert.Equal("1", Host.ActiveObjects().First(g => g.name == "score_row(Clone)").transform.Find("score").GetComponent<UnityEngine.UI.Text>().text);
@@ -36,10 +36,10 @@ namespace Tests
 
             Assert.Equal("menu", Application.loadedLevelName);
             Assert.Equal("Alice", TextOf("pseudo"));
-            Assert.True(Find("panel_tutorial") != null);
+            Assert.True(Active("panel_tutorial"));
             Assert.Equal(150, Settings.myGold);
             Do("Menu Move_mode");
-            Assert.True(Find("panel_mode") != null);
+            Assert.True(Active("panel_mode"));
         }
     }
 }
