@@ -26,7 +26,12 @@ namespace Tests
         [Fact]
         public void DuelFindsNobodyAndStartsAgainstTheBot()
         {
+            PlayerPrefs.SetInt("pos_faces", 2);
+            PlayerPrefs.SetInt("pos_cube_color", 1);
             BotGame("Duel");
+            CharacterCustomizeScript look = Me.GetComponentInChildren<CharacterCustomizeScript>();
+            Assert.True(look.faces[2].activeSelf);
+            Assert.Equal("cubeColor_1", look.cubeMeshRenderer.material.name);
             Assert.True(WaitingRoomScript.againstBot);
             Assert.Equal(2, Host.ActiveObjects().Count(g => g.GetComponent<PlayerController>() != null));
             Assert.Equal("Alice", Me.transform.Find("pseudo").GetComponent<UnityEngine.UI.Text>().text);
