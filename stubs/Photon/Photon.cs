@@ -37,7 +37,6 @@ public class PhotonPlayer
 public class RoomOptions
 {
     public byte maxPlayers;
-    public bool isVisible = true, isOpen = true;
     public ExitGames.Client.Photon.Hashtable customRoomProperties;
     public string[] customRoomPropertiesForLobby;
 }
@@ -49,14 +48,12 @@ public class Room
     public string name;
     public int playerCount = 1;
     public byte maxPlayers;
-    public bool open = true, visible = true;
-    public ExitGames.Client.Photon.Hashtable customProperties = new ExitGames.Client.Photon.Hashtable();
+    public bool open = true;
 }
 
 public class PhotonView : Photon.MonoBehaviour
 {
     public int ownerId;
-    public int viewID;
     /// <summary>One local client: every view is controlled here.</summary>
     public bool isMine { get { return true; } }
 
@@ -78,7 +75,7 @@ public class PhotonView : Photon.MonoBehaviour
                 break;
             }
         }
-        if (!found) Debug.LogError("PhotonView with ID " + viewID + " has no method \"" + methodName + "\" marked with the [PunRPC] attribute!");
+        if (!found) Debug.LogError("PhotonView of " + name + " has no method \"" + methodName + "\" marked with the [PunRPC] attribute!");
     }
 }
 
@@ -87,24 +84,18 @@ public static class PhotonNetwork
     public static PhotonPlayer player = new PhotonPlayer(1);
     public static bool connected;
     public static Room room;
-    public static string playerName = string.Empty;
-    public static bool automaticallySyncScene;
     /// <summary>Host side: what GetPing answers.</summary>
     public static int simulatedPing;
     static readonly HashSet<string> createdRooms = new HashSet<string>();
-    static int lastViewId;
     /// <summary>Raised by Disconnect: answers still on their way are dropped.</summary>
     static int session;
     static void Answer(Action action) { int s = session; Host.Later(() => { if (s == session) action(); }); }
 
-    public static bool inRoom { get { return room != null; } }
     public static bool isMasterClient { get { return room != null; } }
-    public static PhotonPlayer[] playerList { get { return room == null ? new PhotonPlayer[0] : new[] { player }; } }
 
     internal static void Reset()
     {
-        player = new PhotonPlayer(1); connected = false; room = null; playerName = string.Empty;
-        automaticallySyncScene = false; simulatedPing = 0; createdRooms.Clear(); lastViewId = 0; session++;
+        player = new PhotonPlayer(1); connected = false; room = null; simulatedPing = 0; createdRooms.Clear(); session++;
     }
 
     public static int GetPing() { return simulatedPing; }
@@ -137,7 +128,6 @@ public static class PhotonNetwork
         string name = roomName ?? Guid.NewGuid().ToString();
         createdRooms.Add(name);
         room = new Room { name = name, maxPlayers = roomOptions == null ? (byte)0 : roomOptions.maxPlayers };
-        if (roomOptions != null && roomOptions.customRoomProperties != null) room.customProperties = roomOptions.customRoomProperties;
         Answer(() => { Host.Broadcast("OnCreatedRoom"); Host.Broadcast("OnJoinedRoom"); });
         return connected;
     }
@@ -154,13 +144,6 @@ public static class PhotonNetwork
         return connected;
     }
 
-    public static bool LeaveRoom()
-    {
-        room = null;
-        Answer(() => Host.Broadcast("OnLeftRoom"));
-        return true;
-    }
-
     public static void LoadLevel(string levelName) { Application.LoadLevel(levelName); }
 
     /// <summary>Clones the registered prefab; every view in it belongs to the local player.</summary>
@@ -168,7 +151,7 @@ public static class PhotonNetwork
     {
         GameObject prefab = Resources.Load<GameObject>(prefabName);
         if (prefab == null) throw new ArgumentException("PhotonNetwork.Instantiate: no prefab '" + prefabName + "'");
-        foreach (PhotonView v in prefab.GetComponentsInChildren<PhotonView>(true)) { v.ownerId = player.ID; v.viewID = ++lastViewId; }
+        foreach (PhotonView v in prefab.GetComponentsInChildren<PhotonView>(true)) v.ownerId = player.ID;
         return UnityEngine.Object.Instantiate(prefab, position, rotation);
     }
 }

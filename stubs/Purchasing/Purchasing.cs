@@ -53,7 +53,6 @@ namespace UnityEngine.Purchasing
     {
         /// <summary>The stand-in store has no price list: every product shows this plain placeholder.</summary>
         public string localizedPriceString { get { return "0.99 USD"; } }
-        public string localizedTitle { get; internal set; }
     }
 
     public class Product
@@ -93,7 +92,7 @@ namespace UnityEngine.Purchasing
             products.list.Add(new Product
             {
                 definition = new ProductDefinition { id = id, type = type, storeSpecificId = storeIDs.For(GooglePlay.Name) ?? id },
-                metadata = new ProductMetadata { localizedTitle = id }
+                metadata = new ProductMetadata()
             });
             return this;
         }

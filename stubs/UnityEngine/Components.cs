@@ -31,8 +31,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
-        public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) ? (float)v : 0; }
-        public void SetTrigger(string name) { parameters[name] = true; }
     }
 
     public class ParticleSystem : Component
@@ -87,17 +85,10 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
     public class Rigidbody : Component
     {
         public bool isKinematic, useGravity = true;
         public Vector3 velocity;
-        public float mass = 1;
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            velocity = velocity + (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? force : force * Host.FrameTime) / (mode == ForceMode.VelocityChange || mode == ForceMode.Acceleration ? 1 : mass);
-        }
     }
 
     public struct Ray { public Vector3 origin, direction; }
@@ -115,12 +106,7 @@ namespace UnityEngine.UI
         float current;
         public float value { get { return current; } set { current = Mathf.Clamp(value, minValue, maxValue); } }
     }
-    public class Button : Behaviour
-    {
-        public UnityEvent onClick = new UnityEvent();
-        public bool interactable = true;
-        internal override void OnCloned() { onClick = new UnityEvent(); }
-    }
+    public class Button : Behaviour { }
 }
 
 namespace UnityEngine.Events
@@ -132,8 +118,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
     }
 
@@ -141,8 +125,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke(T0 arg) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg); }
     }
 }

@@ -71,7 +71,6 @@ namespace UnityEngine
         // ---- frames ----
         public static void Frame()
         {
-            Time.frameCount++;
             Time.realtimeSinceStartup += FrameTime;
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;
@@ -308,7 +307,6 @@ namespace UnityEngine
             invokes.Add(new Invocation { target = target, method = method, time = Time.time + time });
         }
         internal static void CancelInvoke(MonoBehaviour target, string method) { invokes.RemoveAll(i => i.target == target && (method == null || i.method == method)); }
-        internal static bool IsInvoking(MonoBehaviour target, string method) { return invokes.Any(i => i.target == target && i.method == method); }
         static void RunInvokes()
         {
             foreach (Invocation i in invokes.Where(i => i.time <= Time.time + 1e-5f).OrderBy(i => i.time).ToList())
@@ -325,10 +323,6 @@ namespace UnityEngine
             coroutines.Add(c);
             Step(c);
             return c;
-        }
-        internal static void StopCoroutines(MonoBehaviour owner, string name)
-        {
-            foreach (Coroutine c in coroutines.Where(c => c.owner == owner && (name == null || c.name == name))) c.done = true;
         }
         static void RunCoroutines()
         {

@@ -14,14 +14,12 @@ namespace UnityEngine
     public static class Time
     {
         public static float time, deltaTime, realtimeSinceStartup, timeScale = 1f;
-        public static int frameCount;
         internal static float levelLoadTime;
         public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
-        public static float unscaledDeltaTime { get { return Host.FrameTime; } }
-        internal static void Reset() { time = deltaTime = realtimeSinceStartup = levelLoadTime = 0; timeScale = 1; frameCount = 0; Random.generator = new System.Random(1); }
+        internal static void Reset() { time = deltaTime = realtimeSinceStartup = levelLoadTime = 0; timeScale = 1; Random.generator = new System.Random(1); }
     }
 
-    public enum KeyCode { None, A, D, Q, S, W, Space, Escape, Return }
+    public enum KeyCode { None, A, D, Q, Space, Escape }
 
     public static class Input
     {
@@ -38,7 +36,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Log(message); }
         public static void LogError(object message) { Write("Error: " + message); }
         internal static void Write(string line)
         {
@@ -57,7 +54,6 @@ namespace UnityEngine
         public static RuntimePlatform platform = RuntimePlatform.Android;
         public static string bundleIdentifier = "com.example.cubearena";
         public static int targetFrameRate;
-        public static int loadedLevel { get { return Host.LoadedLevel; } }
         public static string loadedLevelName { get { return Host.LoadedLevelName; } }
 
         /// <summary>The machine's culture (LANG), as the device language.</summary>
@@ -107,7 +103,6 @@ namespace UnityEngine
     public static class Screen
     {
         public static int sleepTimeout = SleepTimeout.SystemSetting;
-        public static int width = 1280, height = 720;
     }
 
     public static class PlayerPrefs
