@@ -11,6 +11,7 @@ public class CheckBonusScript : MonoBehaviour {
 
 	public static bool bonus;
 	static bool exist;
+	DateTime end;
 
 	void Awake () {
 		if (!exist) {
@@ -20,27 +21,21 @@ public class CheckBonusScript : MonoBehaviour {
 			DestroyImmediate (gameObject);
 			return;
 		}
-		Check_bonus ();
+		DateTime.TryParse (ObscuredPrefs.GetString ("bonus_end", string.Empty), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out end);
+		Update ();
 	}
 
 	void Update () {
-		Check_bonus ();
+		bonus = DateTime.UtcNow < end;
 	}
 
 	/// <summary>
 	/// days is the length of the bonus bought; productId names the product that paid for it.
 	/// </summary>
 	public void Active_bonus (string days, string productId) {
-		DateTime end = DateTime.UtcNow.AddDays (int.Parse (days, CultureInfo.InvariantCulture));
+		end = DateTime.UtcNow.AddDays (int.Parse (days, CultureInfo.InvariantCulture));
 		ObscuredPrefs.SetString ("bonus_end", end.ToString ("o", CultureInfo.InvariantCulture));
-		ObscuredPrefs.SetString ("bonus_product", productId);
 		PlayerPrefs.Save ();
-		Check_bonus ();
-	}
-
-	void Check_bonus () {
-		DateTime end;
-		bonus = DateTime.TryParse (ObscuredPrefs.GetString ("bonus_end", string.Empty), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out end)
-			&& DateTime.UtcNow < end;
+		Update ();
 	}
 }

@@ -35,6 +35,15 @@ namespace Tests
             Host.Run(1f);
         }
 
+        /// <summary>Quits and starts again with the preferences saved so far.</summary>
+        protected void Restart()
+        {
+            Host.Reset();
+            Example.Scenes.Register();
+            PlayerPrefs.FilePath = prefsFile;
+            Start();
+        }
+
         /// <summary>A typed command, as in the example (a tap, type, drag, wait...).</summary>
         protected void Do(params string[] lines) { foreach (string line in lines) Example.Program.Execute(line); }
 

@@ -116,11 +116,7 @@ namespace Tests
             Settings.addExperience(400);
             Settings.myGameTime = 90;
             PlayerPrefs.Save();
-
-            Host.Reset();
-            Example.Scenes.Register();
-            PlayerPrefs.FilePath = prefsFile;
-            Start();
+            Restart();
             Assert.Equal(12, Settings.myGold);
             Assert.Equal(3, Settings.myWinGame);
             Assert.Equal(25, Settings.myPlayersKill);

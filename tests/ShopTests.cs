@@ -86,13 +86,11 @@ namespace Tests
             Do("panel_inventory Sell");
             Assert.Equal(40, Settings.myGold);
 
-            Host.Reset();
-            Example.Scenes.Register();
-            PlayerPrefs.FilePath = prefsFile;
-            Start();
+            Restart();
             Assert.True(CheckBonusScript.bonus);
             ObscuredPrefs.SetString("bonus_end", DateTime.UtcNow.AddSeconds(-1).ToString("o", CultureInfo.InvariantCulture));
-            Do("wait 0.1");
+            PlayerPrefs.Save();
+            Restart();
             Assert.False(CheckBonusScript.bonus);
         }
 
