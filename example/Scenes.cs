@@ -79,9 +79,7 @@ namespace Example
             GameObject cube = Obj("cube_menu", null);
             StuffManagerScript stuff = cube.AddComponent<StuffManagerScript>();
             Fill(stuff, ("helmets", 20), ("faceStuff", 20));
-            WeaponManagerScript weapons = cube.AddComponent<WeaponManagerScript>();
-            weapons.weaponRoot = Obj("weapon", cube.transform).transform;
-            weapons.weapons = WeaponNames.Select(w => { GameObject g = Obj(w, weapons.weaponRoot); g.SetActive(false); return g; }).ToArray();
+            WeaponManagerScript weapons = Weapons(cube, Obj("weapon", cube.transform));
 
             MenuTutorialScript tutorial = Script<MenuTutorialScript>("Tutorial", null, ("all_trans", 15), ("all_button", 14));
             for (int i = 0; i < 15; i++) tutorial.all_trans[i].position = new Vector3(i, 0, 0);
@@ -255,11 +253,18 @@ namespace Example
             child.transform.localPosition = new Vector3(0, 0, 0.6f);
             Obj("Arrow", child.transform);
             Obj("child_ammo", weapon.transform).transform.localPosition = new Vector3(0, 0, 0.6f);
-            WeaponManagerScript weapons = root.AddComponent<WeaponManagerScript>();
-            weapons.weaponRoot = weapon.transform;
-            weapons.weapons = WeaponNames.Select(w => { GameObject g = Obj(w, weapon.transform); g.SetActive(false); return g; }).ToArray();
+            Weapons(root, weapon);
             loadingBarScript bar = Script<loadingBarScript>("loadingBar", t);
             return bar;
+        }
+
+        /// <summary>A WeaponManagerScript on owner, with one hidden weapon of each name under weapon.</summary>
+        static WeaponManagerScript Weapons(GameObject owner, GameObject weapon)
+        {
+            WeaponManagerScript weapons = owner.AddComponent<WeaponManagerScript>();
+            weapons.weaponRoot = weapon.transform;
+            weapons.weapons = WeaponNames.Select(w => { GameObject g = Obj(w, weapon.transform); g.SetActive(false); return g; }).ToArray();
+            return weapons;
         }
 
         static GameObject Projectile()
