@@ -35,6 +35,7 @@ public class BotScript : MonoBehaviour {
 			return;
 		}
 		Vector3 toTarget = target.position - transform.position;
+		Vector2 aim = new Vector2 (toTarget.x, toTarget.y).normalized;
 
 		if (Time.time >= nextJump) {
 			nextJump = Time.time + jumpEvery;
@@ -46,7 +47,7 @@ public class BotScript : MonoBehaviour {
 		}
 
 		if (releaseAt >= 0) {
-			controller.On_JoystickFire (new Vector2 (toTarget.x, toTarget.y).normalized);
+			controller.On_JoystickFire (aim);
 			if (Time.time >= releaseAt) {
 				releaseAt = -1;
 				controller.On_JoystickFireEnd ();
@@ -54,7 +55,7 @@ public class BotScript : MonoBehaviour {
 		} else if (Time.time >= nextFire) {
 			nextFire = Time.time + fireEvery;
 			releaseAt = Time.time + chargeTime;
-			controller.On_JoystickFire (new Vector2 (toTarget.x, toTarget.y).normalized);
+			controller.On_JoystickFire (aim);
 		}
 	}
 

@@ -13,7 +13,6 @@ public class TutorialScript : MonoBehaviour {
 	public GameObject[] targets;
 	public Text text;
 	public float reach = 1.5f;
-	int hits;
 	bool finished;
 
 	void Start () {
@@ -50,13 +49,12 @@ public class TutorialScript : MonoBehaviour {
 					target.SetActive (false);
 					Destroy (arrow.gameObject);
 					player.ArrowScore ();
-					hits++;
 					text.text = LanguageScript.get_string (AllDone (targets) ? 120 : 119);
 					break;
 				}
 			}
 		}
-		if (hits > 0 && AllDone (targets)) {
+		if (AllDone (targets)) {
 			finished = true;
 			Invoke ("Finish", 3f);
 		}

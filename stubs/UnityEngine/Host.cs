@@ -107,7 +107,6 @@ namespace UnityEngine
             int guard = 0;
             while (Time.time < end - 1e-5f && guard++ < 200000) { Frame(); if (Time.timeScale == 0) break; }
         }
-        public static void Frames(int count) { for (int i = 0; i < count; i++) Frame(); }
 
         static void RunStarts()
         {
