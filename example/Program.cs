@@ -20,7 +20,7 @@ namespace Example
             Host.LoadLevelNow("loading");
             Host.Run(1f);
             string line;
-            while ((line = Console.ReadLine()) != null)
+            while (!Host.QuitCalled && (line = Console.ReadLine()) != null)
             {
                 Console.WriteLine("> " + line);
                 Execute(line);
@@ -43,13 +43,16 @@ namespace Example
                     foreach (Text t in Find<Text>()) Console.WriteLine(t.name + ": " + t.text);
                     return;
                 case "type":
-                    Require(words[1]).GetComponent<Text>().text = rest ?? string.Empty;
+                    if (Require(words[1]) is not GameObject field) return;
+                    field.GetComponent<Text>().text = rest ?? string.Empty;
                     break;
                 case "drag":
-                    Require(words[1]).GetComponent<ETCJoystick>().Drag(new Vector2(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture)));
+                    if (Require(words[1]) is not GameObject stick) return;
+                    stick.GetComponent<ETCJoystick>().Drag(new Vector2(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture)));
                     break;
                 case "release":
-                    Require(words[1]).GetComponent<ETCJoystick>().Release();
+                    if (Require(words[1]) is not GameObject released) return;
+                    released.GetComponent<ETCJoystick>().Release();
                     break;
                 case "key":
                     KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1]);

@@ -186,7 +186,7 @@ namespace Example
         /// <summary>What the match and the tutorial share: scoreboard, latency icon, joysticks.</summary>
         static ScoreScript Arena()
         {
-            Obj("icon_latency", null);
+            Obj("icon_latency", null, typeof(PingIssueScript));
             ScoreScript score = Obj("score", null, typeof(PhotonView)).AddComponent<ScoreScript>();
             score.playerScoreUI = Resources.Load<GameObject>("score_row");
             score.pos = new[] { new Vector3(0, 0, 0), new Vector3(0, -30, 0), new Vector3(0, -60, 0), new Vector3(0, -90, 0) };

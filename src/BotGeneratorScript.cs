@@ -23,6 +23,7 @@ public class BotGeneratorScript : MonoBehaviour {
 		scoreScript.photonView.RPC ("New_player", PhotonTargets.AllBuffered, PhotonNetwork.player.ID + "", PlayerPrefs.GetString ("pseudo", string.Empty));
 
 		if (WaitingRoomScript.againstBot) {
+			scoreScript.againstBot = true;
 			cubeName = botNames[Random.Range (0, botNames.Length)];
 			weapon = botWeapons[Random.Range (0, botWeapons.Length)];
 			GameObject bot = PhotonNetwork.Instantiate (playerPrefab, spawns[1].position, Quaternion.Euler (0, 90, 0), 0);

@@ -33,6 +33,7 @@ namespace Tests
             Assert.True(look.faces[2].activeSelf);
             Assert.Equal("cubeColor_1", look.cubeMeshRenderer.material.name);
             Assert.True(WaitingRoomScript.againstBot);
+            Assert.True(Get<ScoreScript>("score").againstBot);
             Assert.Equal(2, Host.ActiveObjects().Count(g => g.GetComponent<PlayerController>() != null));
             Assert.Equal("Alice", Me.transform.Find("pseudo").GetComponent<UnityEngine.UI.Text>().text);
             Assert.Equal(BotGeneratorScript.cubeName, Bot.transform.Find("pseudo").GetComponent<UnityEngine.UI.Text>().text);
@@ -206,10 +207,18 @@ namespace Tests
             Assert.Equal(GameStateScript.state.defeat_1vs1, GameStateScript.curr_state);
         }
 
+        /// <summary>
+        /// A match of two players online, where each client spawns only its own player; the bot's
+        /// matches never check the ping.
+        /// </summary>
         [Fact]
-        public void HighPingSlowsTheGameUntilItDrops()
+        public void HighPingSlowsTheGameUntilItDropsAndTheLatencyIconLeaves()
         {
-            BotGame("Duel");
+            Player();
+            Start();
+            GameStateScript.curr_game = GameStateScript.game.duel;
+            Application.LoadLevel("game");
+            Do("wait 0.1");
             PhotonNetwork.simulatedPing = 300;
             Do("wait 0.3");
             Assert.Equal(0.5f, Time.timeScale);
@@ -221,6 +230,10 @@ namespace Tests
             Do("wait 0.3");
             Assert.Equal(1f, Time.timeScale);
             Assert.False(Active("icon_latency"));
+            PhotonNetwork.simulatedPing = 300;
+            Do("wait 0.3", "icon_latency Leave", "wait 0.1");
+            Assert.Equal("menu", Application.loadedLevelName);
+            Assert.Equal(1f, Time.timeScale);
         }
     }
 }
