@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using CompleteProject;
@@ -34,6 +36,8 @@ namespace Example
             Host.RegisterPrefab("score_row", ScoreRow);
             Host.RegisterPrefab("player", Player);
             for (int i = 0; i < WeaponNames.Length; i++) Host.RegisterPrefab(Projectile(i), Projectile);
+            foreach (string table in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Languages"), "*.xml"))
+                Resources.Register("lang_" + Path.GetFileNameWithoutExtension(table), new TextAsset(File.ReadAllText(table)));
         }
 
         // ---- "loading": the persistent managers and the loading screen ----
@@ -41,7 +45,7 @@ namespace Example
         {
             Obj("GameSettings", null, typeof(GameSettingsScript));
             LanguageScript language = Obj("Language", null).AddComponent<LanguageScript>();
-            // The XML tables of the other languages are assets: only those registered are assigned.
+            // The XML tables of the other languages are the assets Register loaded from src/Languages.
             foreach (FieldInfo f in typeof(LanguageScript).GetFields().Where(f => f.FieldType == typeof(TextAsset)))
                 f.SetValue(language, Resources.Load<TextAsset>("lang_" + f.Name.Replace("_xml", string.Empty)));
             Obj("GameState", null, typeof(GameStateScript));

@@ -232,9 +232,8 @@ namespace Tests
         public void LanguageFromAnXmlAssetAndDotsPastTheLastIndex()
         {
             CultureInfo.CurrentUICulture = new CultureInfo("de-DE");
-            Resources.Register("lang_ge", new TextAsset("<strings>" + string.Concat(Enumerable.Range(0, 197).Select(i => "<string>de" + i + "</string>")) + "</strings>"));
             Start();
-            Assert.Equal("de10", TextOf("label_play"));
+            Assert.Equal("SPIELEN", TextOf("label_play"));
             Assert.Equal("...", LanguageScript.get_string(197));
         }
 
