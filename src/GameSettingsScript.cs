@@ -492,8 +492,7 @@ public class GameSettingsScript : MonoBehaviour
 
             int diff = (int) curr_exp + exp - ((int) level * xpByLevel);
 
-            myCurrExp = 0;
-            myLevel++;
+            addExperience (exp - diff);
             addExperience (diff);
 
         } else if ((int) curr_exp + exp == (int) level * xpByLevel) {

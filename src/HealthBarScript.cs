@@ -60,17 +60,19 @@ public class HealthBarScript : Photon.MonoBehaviour {
 
 
         if (photonView.isMine)
-            photonView.RPC("DefineLife", PhotonTargets.AllBuffered, (int) maxLife);
+            photonView.RPC("DefineLife", PhotonTargets.AllBuffered, (int) maxLife, armor);
 
     }
 
 
     [PunRPC]
-    public void DefineLife (int life)
+    public void DefineLife (int life, int ownerArmor)
     {
 
         maxLife = life;
         currLife = life;
+        armor = ownerArmor;
+        armorReduc = 1 - (float)armor*0.3f / 150;
 
         print("life: "+life + " // "+ currLife);
 

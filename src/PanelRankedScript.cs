@@ -317,7 +317,7 @@ public class PanelRankedScript : MonoBehaviour
 				ObscuredPrefs.SetInt("ranked_2",day_reward);
 				// Several steps can pay in the same call; each opens the same popup, so only the
 				// last reward's image and amount stay visible.
-				RewardsPlayer(posRank,win);
+				RewardsPlayer(posRank,2);
 			}
 		}
 		if(win == 3)

@@ -139,8 +139,6 @@ public class PartieScript : MonoBehaviour {
 				settings.addExperience(100);
 			}
 			if(GameStateScript.curr_state == GameStateScript.state.defeat_ranked) {
-				GooglePlayServiceScript.valid_achievement(GooglePlayServiceScript.achievements.arena_win);
-				settings.myRating += 20;
 				int value = ILostRanked(settings.myRating, settings.myLastEnemy);
 				goRanked.SetActive(true);
 				bonusRating.text = "-" + value;

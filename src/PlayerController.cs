@@ -134,6 +134,7 @@ public class PlayerController : Photon.MonoBehaviour {
 		accuracy = 5;
 		fire_rate = 5;
 		mobility = 5;
+		speedJoystick = speed + ((speed * mobility) / 100f);
 		// Base damage is 25 plus the stored strength of the equipped weapon, helmet and torso. For
 		// example, strengths 3, 0 and 5 give 33.
 		damage = 25 + ObscuredPrefs.GetInt ("str_" + equiped_weapon, 0) + ObscuredPrefs.GetInt ("str_" + equiped_helmet, 0) + ObscuredPrefs.GetInt ("str_" + equiped_torse, 0);

@@ -85,6 +85,7 @@ public class PlayerControllerOFFLINEScript : Photon.MonoBehaviour {
     // Use this for initialization
     void Start () {
 
+         speedJoystick = speed;
          ShowWeapon(weaponManager.weaponName);
     }
 

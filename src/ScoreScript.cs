@@ -356,7 +356,7 @@ public class ScoreScript : Photon.MonoBehaviour {
     public void GameSpeed(float speed)
     {
         // Any value other than 0.5 clears the slow state and applies that speed.
-        if(!isSlow && speed == 0.5f)
+        if(speed == 0.5f)
         {
             logo_latency.SetActive(true);
             isSlow = true;

@@ -17,15 +17,16 @@ public class SelectModeScript : MonoBehaviour {
 
     void OnEnable()
     {
-        // Only one of the two objects is switched on here. Neither is switched off, so both must
-        // start inactive.
+        // One of the two objects is switched on here and the other off.
         if(settings.myLevel >= 20)
         {
             arenaAvailable.SetActive(true);
+            arenaLock.SetActive(false);
         }
         else
         {
             arenaLock.SetActive(true);
+            arenaAvailable.SetActive(false);
         }
     }
 

@@ -121,6 +121,10 @@ namespace Tests
             BotGame("Duel");
             Me.transform.Find("Canvas_healthbar").GetComponent<PhotonView>().RPC("ShowDamage", PhotonTargets.All, 25, 9);
             Assert.Equal("22", Me.transform.Find("Canvas_healthbar/textDamage").GetComponent<UnityEngine.UI.Text>().text);
+            PhotonView remote = Bot.transform.Find("Canvas_healthbar").GetComponent<PhotonView>();
+            remote.RPC("DefineLife", PhotonTargets.AllBuffered, 50, 0);
+            remote.RPC("ShowDamage", PhotonTargets.All, 25, 1);
+            Assert.Equal("25", Bot.transform.Find("Canvas_healthbar/textDamage").GetComponent<UnityEngine.UI.Text>().text);
         }
 
         [Fact]

@@ -79,9 +79,10 @@ namespace Tests
             Assert.True(Active("defeatGO"));
             Assert.Equal("-30", TextOf("bonusRating"));
             Assert.Equal(Color.red, Get<Text>("bonusRating").color);
-            Assert.Equal(1490, Settings.myRating);
+            Assert.Equal(1470, Settings.myRating);
             Assert.Equal(0, Settings.myRankedWin);
             Assert.Equal(1, Settings.myDefeatArena);
+            Assert.Equal(0, Lines("ACHIEVEMENT_ID_ARENA_WIN"));
             Assert.Equal(1, Settings.myPlayGame);
             Assert.Equal(0, Settings.myWinGame);
             Assert.Equal(0, Lines("Ad: interstitial shown"));
@@ -138,7 +139,7 @@ namespace Tests
             Assert.Equal(10, Settings.myLevel);
             Assert.Equal(1, Lines("ACHIEVEMENT_ID_LEVEL_10"));
             Settings.myLevel = 19;
-            Settings.addExperience(950);
+            Settings.addExperience(960);
             Settings.myLevel = 29;
             Settings.addExperience(1450);
             Settings.addExperience(10);
@@ -197,7 +198,7 @@ namespace Tests
             Assert.True(Active("allRewards_1"));
             Assert.Equal("3", TextOf("UIWins"));
             Assert.Equal(3, Get<Slider>("allSlider_1").value);
-            Assert.Equal(20, Settings.myGold);
+            Assert.Equal(15, Settings.myGold);
             Assert.Equal("+10", TextOf("UINbrReward"));
             Assert.True(Logged("Social: score 1650"));
             Do("ranked ShowLeaderBoard");
@@ -206,11 +207,11 @@ namespace Tests
             Host.LoadLevelNow("menu");
             Do("Menu Show_arena");
             Assert.False(Active("promotedGo"));
-            Assert.Equal(20, Settings.myGold);
+            Assert.Equal(15, Settings.myGold);
             PlayerPrefs.SetInt("day_reward", 1);
             Host.LoadLevelNow("menu");
             Do("Menu Show_arena");
-            Assert.Equal(40, Settings.myGold);
+            Assert.Equal(30, Settings.myGold);
         }
 
         [Fact]

@@ -21,8 +21,10 @@ namespace Tests
         {
             Player();
             ObscuredPrefs.SetInt("device_ID", 20);
+            Application.platform = RuntimePlatform.IPhonePlayer;
             Start();
-            Assert.Equal(8, Purchaser.m_StoreController.products.all.Length);
+            Assert.Equal(8, Purchaser.m_StoreController.products.all.Select(p => p.definition.storeSpecificId).Distinct().Count());
+            Assert.Equal(ProductType.NonConsumable, Purchaser.m_StoreController.products.WithID("remove_ads").definition.type);
             Do("Menu Move_shop");
             Assert.Equal("0.99 USD", TextOf("price_labels_0"));
             Assert.Equal("0.99 USD", TextOf("price_labels_6"));

@@ -23,7 +23,7 @@ namespace CompleteProject
         private static string kProductIDConsumable_g = "remove_ads";
         private static string kProductIDConsumable_h = "arena_pass";
 
-        // Apple App Store-specific product identifier for the consumable product.
+        // Apple App Store-specific product identifier for the first consumable product.
         private static string kProductNameAppleConsumable   = "diamond_1";
 
         // Google Play Store-specific product identifiers for the consumable products.
@@ -90,15 +90,14 @@ namespace CompleteProject
             // Add a product to sell / restore by way of its identifier, associating the general identifier
             // with its store-specific identifiers.
             builder.AddProduct(kProductIDConsumable_a, ProductType.Consumable, new IDs(){{kProductNameAppleConsumable, AppleAppStore.Name },{kProductNameGooglePlayConsumable_a, GooglePlay.Name}});
-            // Every product uses the same Apple identifier, so on the App Store they all resolve
-            // to one store product.
-            builder.AddProduct(kProductIDConsumable_b, ProductType.Consumable, new IDs(){{kProductNameAppleConsumable, AppleAppStore.Name },{kProductNameGooglePlayConsumable_b, GooglePlay.Name}});
-            builder.AddProduct(kProductIDConsumable_c, ProductType.Consumable, new IDs(){{kProductNameAppleConsumable, AppleAppStore.Name },{kProductNameGooglePlayConsumable_c, GooglePlay.Name}});
-            builder.AddProduct(kProductIDConsumable_d, ProductType.Consumable, new IDs(){{kProductNameAppleConsumable, AppleAppStore.Name },{kProductNameGooglePlayConsumable_d, GooglePlay.Name}});
-            builder.AddProduct(kProductIDConsumable_e, ProductType.Consumable, new IDs(){{kProductNameAppleConsumable, AppleAppStore.Name },{kProductNameGooglePlayConsumable_e, GooglePlay.Name}});
-            builder.AddProduct(kProductIDConsumable_f, ProductType.Consumable, new IDs(){{kProductNameAppleConsumable, AppleAppStore.Name },{kProductNameGooglePlayConsumable_f, GooglePlay.Name}});
-            builder.AddProduct(kProductIDConsumable_g, ProductType.Consumable, new IDs(){{kProductNameAppleConsumable, AppleAppStore.Name },{kProductNameGooglePlayConsumable_g, GooglePlay.Name}});
-            builder.AddProduct(kProductIDConsumable_h, ProductType.Consumable, new IDs(){{kProductNameAppleConsumable, AppleAppStore.Name },{kProductNameGooglePlayConsumable_h, GooglePlay.Name}});
+            // The other products use their general identifier on the App Store as well.
+            builder.AddProduct(kProductIDConsumable_b, ProductType.Consumable, new IDs(){{kProductIDConsumable_b, AppleAppStore.Name },{kProductNameGooglePlayConsumable_b, GooglePlay.Name}});
+            builder.AddProduct(kProductIDConsumable_c, ProductType.Consumable, new IDs(){{kProductIDConsumable_c, AppleAppStore.Name },{kProductNameGooglePlayConsumable_c, GooglePlay.Name}});
+            builder.AddProduct(kProductIDConsumable_d, ProductType.Consumable, new IDs(){{kProductIDConsumable_d, AppleAppStore.Name },{kProductNameGooglePlayConsumable_d, GooglePlay.Name}});
+            builder.AddProduct(kProductIDConsumable_e, ProductType.Consumable, new IDs(){{kProductIDConsumable_e, AppleAppStore.Name },{kProductNameGooglePlayConsumable_e, GooglePlay.Name}});
+            builder.AddProduct(kProductIDConsumable_f, ProductType.Consumable, new IDs(){{kProductIDConsumable_f, AppleAppStore.Name },{kProductNameGooglePlayConsumable_f, GooglePlay.Name}});
+            builder.AddProduct(kProductIDConsumable_g, ProductType.NonConsumable, new IDs(){{kProductIDConsumable_g, AppleAppStore.Name },{kProductNameGooglePlayConsumable_g, GooglePlay.Name}});
+            builder.AddProduct(kProductIDConsumable_h, ProductType.Consumable, new IDs(){{kProductIDConsumable_h, AppleAppStore.Name },{kProductNameGooglePlayConsumable_h, GooglePlay.Name}});
             // Initialization is asynchronous. Until OnInitialized runs, IsInitialized is false and
             // purchases and restores only log and return.
             UnityPurchasing.Initialize(this, builder);

@@ -91,7 +91,7 @@ namespace UnityEngine.Purchasing
         {
             products.list.Add(new Product
             {
-                definition = new ProductDefinition { id = id, type = type, storeSpecificId = storeIDs.For(GooglePlay.Name) ?? id },
+                definition = new ProductDefinition { id = id, type = type, storeSpecificId = storeIDs.For(Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.OSXPlayer ? AppleAppStore.Name : GooglePlay.Name) ?? id },
                 metadata = new ProductMetadata()
             });
             return this;
