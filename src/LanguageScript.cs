@@ -33,12 +33,12 @@ public class LanguageScript : MonoBehaviour {
 	/// <summary>
 	/// Number of entries in every table, so valid indices run from 0 to 196. To add a string, raise
 	/// this value and add the entry at the same index in both built-in tables and in every XML
-	/// file. Otherwise Define_Ohters throws on the shorter files.
+	/// file. Otherwise Define_Others throws on the shorter files.
 	/// </summary>
 	private int size = 197;
 	/// <summary>
 	/// Name of the device language as returned by SystemLanguage.ToString, such as "French" or
-	/// "ChineseSimplified". Define_Ohters reads it to pick the XML file.
+	/// "ChineseSimplified". Define_Others reads it to pick the XML file.
 	/// </summary>
 	private static string language = string.Empty;
 	
@@ -60,7 +60,7 @@ public class LanguageScript : MonoBehaviour {
         if (language == "French") {
             Define_french();
         } else if (language == "Arabic" || language == "ChineseSimplified" || language == "ChineseTraditional" || language == "Danish" || language == "Dutch" || language == "German" || language == "Hebrew" || language == "Hindi" || language == "Indonesian" || language == "Italian" || language == "Japanese" || language == "Korean" || language == "Portuguese" || language == "Russian" || language == "Spanish" || language == "Swedish" || language == "Turkish") {
-            Define_Ohters();
+            Define_Others();
         } else {
             Define_english();
         }
@@ -502,7 +502,7 @@ public class LanguageScript : MonoBehaviour {
     /// if the matching asset field is unassigned, and an XmlException if its text is not
     /// well-formed XML.
     /// </summary>
-    public void Define_Ohters() {
+    public void Define_Others() {
         System.Xml.XmlDocument xmldoc = new System.Xml.XmlDocument();
 
         if (language == "Arabic") {
@@ -546,14 +546,14 @@ public class LanguageScript : MonoBehaviour {
         // Elements are matched by their position in document order at any depth, not by an
         // attribute, so their order in the file decides each index. Elements after the first size
         // are ignored.
-        System.Xml.XmlNodeList node = xmldoc.GetElementsByTagName("string");
+        System.Xml.XmlNodeList nodes = xmldoc.GetElementsByTagName("string");
         // For these languages only common_language is filled; the per-language arrays are left as
         // they were.
         common_language = new string[size];
         for (int i = 0; i < size; i++) {
             // XmlNodeList returns null past its end, so a file with fewer than size string
             // elements fails here with a NullReferenceException rather than leaving gaps.
-            common_language[i] = node[i].InnerText;
+            common_language[i] = nodes[i].InnerText;
         }
     }
 
