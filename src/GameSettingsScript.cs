@@ -235,7 +235,7 @@ public class GameSettingsScript : MonoBehaviour
 
 		get {
 
-			return (int) players_kill;
+			return players_kill;
 
 		}
 
@@ -244,10 +244,10 @@ public class GameSettingsScript : MonoBehaviour
 
             players_kill = value;
 
-            if ((int) players_kill > 25)
+            if (players_kill > 25)
                 players_kill = 25;
 
-			ObscuredPrefs.SetInt ("device_pkq", (int) players_kill);
+			ObscuredPrefs.SetInt ("device_pkq", players_kill);
 
 		}
 
@@ -279,7 +279,7 @@ public class GameSettingsScript : MonoBehaviour
 
 		get {
 
-			return (int) win_game;
+			return win_game;
 
 		}
 
@@ -288,10 +288,10 @@ public class GameSettingsScript : MonoBehaviour
 
             win_game = value;
 
-            if ((int) win_game > 3)
+            if (win_game > 3)
                 win_game = 3;
 
-			ObscuredPrefs.SetInt ("device_wgq", (int) win_game);
+			ObscuredPrefs.SetInt ("device_wgq", win_game);
             ObscuredPrefs.SetInt("countWin", countWin);
 
             OnValueChange();
@@ -315,7 +315,7 @@ public class GameSettingsScript : MonoBehaviour
 
 		get{
 
-			return (int)play_game;
+			return play_game;
 
 		}
 
@@ -325,10 +325,10 @@ public class GameSettingsScript : MonoBehaviour
             myAllGames++;
 			play_game = value;
 
-			if ((int)play_game > 10) 
+			if (play_game > 10) 
 				play_game = 10;
 
-			ObscuredPrefs.SetInt ("device_pgq", (int) play_game);
+			ObscuredPrefs.SetInt ("device_pgq", play_game);
 
             OnValueChange();
 
@@ -347,7 +347,7 @@ public class GameSettingsScript : MonoBehaviour
 
 		get{
 
-			return (int) win_arena;
+			return win_arena;
 
 		}
 
@@ -368,7 +368,7 @@ public class GameSettingsScript : MonoBehaviour
         get
         {
 
-            return (int)defeat_arena;
+            return defeat_arena;
 
         }
 
@@ -387,7 +387,7 @@ public class GameSettingsScript : MonoBehaviour
 
 		get{
 
-			return (bool) on_arena;
+			return on_arena;
 
 		}
 
@@ -404,7 +404,7 @@ public class GameSettingsScript : MonoBehaviour
 
 		get{
 
-			return (int) level;
+			return level;
 
 		}
 
@@ -424,7 +424,7 @@ public class GameSettingsScript : MonoBehaviour
 
 		get {
 
-			return (int) nbr_chest;
+			return nbr_chest;
 
 		}
 
@@ -442,7 +442,7 @@ public class GameSettingsScript : MonoBehaviour
 
         get {
 
-            return (int) nbr_chest_new;
+            return nbr_chest_new;
 
         }
 
@@ -462,7 +462,7 @@ public class GameSettingsScript : MonoBehaviour
 
 		get {
 
-			return (int) gold;
+			return gold;
 
 		}
 
@@ -488,14 +488,14 @@ public class GameSettingsScript : MonoBehaviour
         if (myLevel == 30)
             return;
 
-        if ((int) curr_exp + exp > (int) level * xpByLevel) {
+        if (curr_exp + exp > level * xpByLevel) {
 
-            int diff = (int) curr_exp + exp - ((int) level * xpByLevel);
+            int diff = curr_exp + exp - (level * xpByLevel);
 
             addExperience (exp - diff);
             addExperience (diff);
 
-        } else if ((int) curr_exp + exp == (int) level * xpByLevel) {
+        } else if (curr_exp + exp == level * xpByLevel) {
 
             myLevel++;
 
@@ -532,7 +532,7 @@ public class GameSettingsScript : MonoBehaviour
 
 		get {
 
-			return (int) curr_exp;
+			return curr_exp;
 
 
 		}
@@ -540,7 +540,7 @@ public class GameSettingsScript : MonoBehaviour
 		set {
 
 			curr_exp = value;
-			ObscuredPrefs.SetInt ("device_prop", (int) value);
+			ObscuredPrefs.SetInt ("device_prop", value);
 
 		}
 
@@ -551,7 +551,7 @@ public class GameSettingsScript : MonoBehaviour
 
 		get{
 
-			return (bool) boost;
+			return boost;
 
 		}
 

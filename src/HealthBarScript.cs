@@ -56,7 +56,7 @@ public class HealthBarScript : Photon.MonoBehaviour {
 
     void Start()
     {
-        armorReduc = 1 - (float)armor*0.3f / 150;
+        armorReduc = 1 - armor*0.3f / 150;
 
 
         if (photonView.isMine)
@@ -72,7 +72,7 @@ public class HealthBarScript : Photon.MonoBehaviour {
         maxLife = life;
         currLife = life;
         armor = ownerArmor;
-        armorReduc = 1 - (float)armor*0.3f / 150;
+        armorReduc = 1 - armor*0.3f / 150;
 
         print("life: "+life + " // "+ currLife);
 
@@ -85,7 +85,7 @@ public class HealthBarScript : Photon.MonoBehaviour {
     [PunRPC]
     public void ShowDamage (int damage, int targetID) {
 
-       int real_damage = (int) ((float) damage * armorReduc);
+       int real_damage = (int) (damage * armorReduc);
 
         print("armor:"+armor+" // armorReduc:"+ armorReduc+ " // dmg:" +real_damage);
 
@@ -109,8 +109,8 @@ public class HealthBarScript : Photon.MonoBehaviour {
         }
         else
         {
-            base.CancelInvoke("Late_damage");
-            base.Invoke("Late_damage", 1);
+            CancelInvoke("Late_damage");
+            Invoke("Late_damage", 1);
         }
 
 

@@ -255,7 +255,7 @@ public class PlayerController : Photon.MonoBehaviour {
 				float time_to_fire = 0.6f - ((0.6f * fire_rate) / 100f);
 				if (timeLoad > time_to_fire)
 					timeLoad = time_to_fire;
-				loadingBar.value = (timeLoad * 1f) / time_to_fire;
+				loadingBar.value = timeLoad / time_to_fire;
 				if (canFire)
 					loadingBar.EnableFire();
 			}
