@@ -21,7 +21,7 @@ public class ValueScript : MonoBehaviour
     {
         // The handler is subscribed on enable and removed on disable, so a hidden label does not
         // get updates.
-        GameSettingsScript.OnValueChange += new GameSettingsScript.RefreshValue(ChangeText);
+        GameSettingsScript.OnValueChange += ChangeText;
 
         // The text is refreshed right away to catch any change made while the label was disabled.
         ChangeText();
