@@ -142,14 +142,14 @@ public class InventoryScript : MonoBehaviour
 		}
 
 		//UPDATE STARS
-		Define_start_level();
+		Define_star_level();
 	}
 
 	/// <summary>
 	/// Sums the star levels of the three equipped slots. An empty slot reads key "level_-1", which
 	/// defaults to 0 when absent. Example: levels 2, 1 and 3 show "6".
 	/// </summary>
-	void Define_start_level()
+	void Define_star_level()
 	{
 		equiped_weapon = ObscuredPrefs.GetInt("weapon_pos",-1);
 		equiped_helmet = ObscuredPrefs.GetInt("helmet_pos",-1);
