@@ -90,9 +90,9 @@ public class MenuTutorialScript : MonoBehaviour {
 
     public void Disable_all_buttons()
     {
-        foreach(Button aa in all_button)
+        foreach(Button button in all_button)
         {
-            aa.enabled = false;
+            button.enabled = false;
         }
     }
 
@@ -238,9 +238,9 @@ public class MenuTutorialScript : MonoBehaviour {
             {
                 // Last step re-enables every button and hides the tour overlay; further calls
                 // repeat this with no other effect.
-                foreach (Button aa in all_button)
+                foreach (Button button in all_button)
                 {
-                    aa.enabled = true;
+                    button.enabled = true;
                 }
 
                 black_button_background.enabled = true;
